@@ -17,8 +17,7 @@ public class starScript : MonoBehaviour
         // result is 0.05 or 0.1 units per second.
         speed *= size * 0.05f;
         
-        // This returns 0 to 6, so the grey case is never chosen.
-        int num = UnityEngine.Random.Range(0, 7);
+        int num = UnityEngine.Random.Range(0, 8);
         int num1 = num;
         
         switch (num1)
