@@ -105,8 +105,8 @@ public class Game
         player.laser = new AudioClip { name = "laser" };
         player.hit = new AudioClip { name = "hit" };
         player.explosion = new AudioClip { name = "explosion" };
-
-        Report();
+        // The scene is told in frame 1, after each script's Start.
+        Engine.scene.ForEach(o => names[o] = null);
     }
 
     static void Set(string[] pair, ref int enemies)
@@ -190,7 +190,7 @@ public class Game
         }
         foreach (var gameObject in Engine.scene)
         {
-            if (!names.TryGetValue(gameObject, out string was))
+            if (!names.TryGetValue(gameObject, out string was) || was == null)
             {
                 said.Add($"+ {gameObject.name} at {At(gameObject.transform.position)}");
             }
@@ -214,7 +214,7 @@ public class Game
             watched[what] = value;
             said.Add($"{what} {value}");
         }
-        return frame == 0 ? new List<string>() : said.Select(s => $"frame {frame}: {s}").ToList();
+        return said.Select(s => $"frame {frame}: {s}").ToList();
     }
 
     /// <summary>Every object left, the scores and each ship's shots.</summary>

@@ -91,7 +91,7 @@ public class RuleTests
     [InlineData(1, "A", "enemy=3,0", "13")]
     public void RammingAnEnemyCostsTheShipsTeam(int team, string key, string enemy, string popup)
     {
-        var game = new Game("p2active=1", "p2team=" + team, "p1team=" + team, enemy);
+        var game = new Game("p2active=1", "p1team=" + team, "p2team=" + (1 - team), enemy);
         var said = Run(game, key, 20);
         Assert.Contains(said, l => l.Contains("- enemy"));
         Assert.Contains(said, l => l.Contains($"+ {popup} at"));
