@@ -39,9 +39,12 @@ namespace UnityEngine
         {
             Time.deltaTime = 1f / 60f;
             var scripts = scene.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
-            foreach (var script in scripts.Where(started.Add).ToList())
+            foreach (var script in scripts)
             {
-                Send(script, "Start");
+                if (started.Add(script))
+                {
+                    Send(script, "Start");
+                }
             }
             foreach (var script in scripts)
             {
@@ -70,12 +73,11 @@ namespace UnityEngine
                 for (int j = i + 1; j < boxes.Count; j++)
                 {
                     var (a, b) = (boxes[i], boxes[j]);
-                    if (!Overlap(a.transform, b.transform) || !now.Add((a, b)) || touching.Contains((a, b)))
+                    if (Overlap(a.transform, b.transform) && now.Add((a, b)) && !touching.Contains((a, b)))
                     {
-                        continue;
+                        Hit(a, b);
+                        Hit(b, a);
                     }
-                    Hit(a, b);
-                    Hit(b, a);
                 }
             }
             touching = now;
