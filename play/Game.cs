@@ -25,11 +25,7 @@ public class Game
     public Game(params string[] args)
     {
         Engine.Reset();
-        Input.Hold(new KeyCode[0]);
-        for (int i = 0; i < 4; i++)
-        {
-            OuyaInput.Hold(i, new int[0], new Dictionary<int, float>());
-        }
+        Hold(new string[0]);
         for (int i = 0; i < settings.Length; i++)
         {
             settings[i].SetValue(null, defaults[i] is float[] slots ? slots.Clone() : defaults[i]);
@@ -146,6 +142,15 @@ public class Game
             Add("transition", 1).AddComponent<transitionScript>().blackTexture = new Texture { name = "black" };
             words = new string[0];
         }
+        Hold(words);
+        frame++;
+        Engine.Frame();
+        return Report();
+    }
+
+    /// <summary>Sets what the keys and controllers hold in the next frame.</summary>
+    static void Hold(string[] words)
+    {
         var keys = new List<KeyCode>();
         var buttons = Enumerable.Range(0, 4).Select(_ => new List<int>()).ToArray();
         var sticks = Enumerable.Range(0, 4).Select(_ => new Dictionary<int, float>()).ToArray();
@@ -174,9 +179,6 @@ public class Game
         {
             OuyaInput.Hold(i, buttons[i], sticks[i]);
         }
-        frame++;
-        Engine.Frame();
-        return Report();
     }
 
     /// <summary>What changed since the last report: objects, names, sounds, scores, mode and GUI.</summary>
