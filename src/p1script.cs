@@ -105,7 +105,7 @@ public class p1script : UnityEngine.MonoBehaviour
                 {
                     case 0:
                     {
-                        if (!((this.renderer).material != this.red))
+                        if (!((this.renderer).sharedMaterial != this.red))
                         {
                             // pass
                         }
@@ -117,7 +117,7 @@ public class p1script : UnityEngine.MonoBehaviour
                     }
                     case 1:
                     {
-                        if (!((this.renderer).material != this.cyan))
+                        if (!((this.renderer).sharedMaterial != this.cyan))
                         {
                             // pass
                         }

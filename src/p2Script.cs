@@ -148,13 +148,13 @@ public class p2Script : MonoBehaviour
 				switch (team)
 				{
 				case 0:
-					if (base.renderer.material != red)
+					if (base.renderer.sharedMaterial != red)
 					{
 						base.renderer.material = red;
 					}
 					break;
 				case 1:
-					if (base.renderer.material != cyan)
+					if (base.renderer.sharedMaterial != cyan)
 					{
 						base.renderer.material = cyan;
 					}

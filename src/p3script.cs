@@ -143,12 +143,12 @@ public class p3script : MonoBehaviour
 			{
 				if (team == 0)
 				{
-					if (base.renderer.material != red)
+					if (base.renderer.sharedMaterial != red)
 					{
 						base.renderer.material = red;
 					}
 				}
-				else if (team == 1 && base.renderer.material != cyan)
+				else if (team == 1 && base.renderer.sharedMaterial != cyan)
 				{
 					base.renderer.material = cyan;
 				}

@@ -141,13 +141,13 @@ public class p4script : MonoBehaviour
                 switch (team)
                 {
                     case 0:
-                        if (renderer.material != red)
+                        if (renderer.sharedMaterial != red)
                         {
                             renderer.material = red;
                         }
                         break;
                     case 1:
-                        if (renderer.material != cyan)
+                        if (renderer.sharedMaterial != cyan)
                         {
                             renderer.material = cyan;
                         }

@@ -22,6 +22,7 @@ namespace UnityEngine
             doomed.Clear();
             started.Clear();
             touching.Clear();
+            Material.live.Clear();
         }
 
         public static void Add(GameObject gameObject)
