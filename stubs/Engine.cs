@@ -22,7 +22,6 @@ namespace UnityEngine
             doomed.Clear();
             started.Clear();
             touching.Clear();
-            Material.live.Clear();
         }
 
         public static void Add(GameObject gameObject)

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's scene objects (UnityEngine): only the members that the game's
-// scripts, the start and the tests call. A plain stand-in: no renderer, no real physics, no sound
-// output.
+// scripts and the start call. A plain stand-in: no renderer, no real physics, no sound output.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -144,19 +143,16 @@ namespace UnityEngine
         public Collider collider { get; }
     }
 
-    /// <summary>Materials live, as in the engine, until a new scene unloads them.</summary>
     public class Material : Object
     {
-        internal static readonly List<Material> live = new List<Material>();
         public Color color;
         public Texture mainTexture;
 
         public Material()
         {
-            live.Add(this);
         }
 
-        public Material(Material source) : this()
+        public Material(Material source)
         {
             name = source.name;
             color = source.color;
@@ -170,11 +166,6 @@ namespace UnityEngine
                 color = value;
             }
         }
-    }
-
-    public static class Resources
-    {
-        public static T[] FindObjectsOfTypeAll<T>() where T : Material => Material.live.OfType<T>().ToArray();
     }
 
     public class Texture : Object

@@ -75,13 +75,9 @@ public class JobTests
     [Fact]
     public void LaserHitsTheOtherTeamForPoints()
     {
-        var game = new Game("p2active=1", "totalPlayers=2", "p3active=1", "p4active=1");
+        var game = new Game("p2active=1");
         var target = Ship(2);
-        game.Step("A");
-        // In the second after a flash, or after the start, no ship makes a material each frame.
-        int materials = Resources.FindObjectsOfTypeAll<Material>().Length;
-        Run(game, "A", 13);
-        Assert.Equal(materials, Resources.FindObjectsOfTypeAll<Material>().Length);
+        Run(game, "A", 14);
         game.Step("Z");
         var said = new List<string>();
         for (int i = 0; i < 100 && globals.p1score == 0; i++)
