@@ -16,7 +16,7 @@ public class laserScript : UnityEngine.MonoBehaviour
         this.pshot = int.Parse(this.name.Substring(0, 1));
         // Strips the owner digit so the rest of this script and other colliders can match on the
         // bare "redlaser" or "cyanlaser" name.
-        this.name = this.name.Substring(1, (this.name).Length - 1);
+        this.name = this.name.Substring(1, this.name.Length - 1);
         // Random.Range with ints excludes the upper bound, so slot is 0 to 7; the arrays in
         // globals need at least eight entries.
         int slot = UnityEngine.Random.Range(0, 8);
@@ -46,7 +46,6 @@ public class laserScript : UnityEngine.MonoBehaviour
                 break;
             }
         }
-        return;
     }
     /// <summary>
     /// Returns one shot to the player who fired this laser. A pshot outside 1 to 4 returns nothing,
@@ -77,7 +76,6 @@ public class laserScript : UnityEngine.MonoBehaviour
                 return;
             }
         }
-        return;
     }
     public virtual void Update()
     {
@@ -118,7 +116,6 @@ public class laserScript : UnityEngine.MonoBehaviour
         {
             UnityEngine.Object.Destroy(this.gameObject);
         }
-        return;
     }
     /// <summary>
     /// Several checks here can match, but each destroys this laser, and Destroy only takes effect
@@ -133,7 +130,7 @@ public class laserScript : UnityEngine.MonoBehaviour
         {
             case ("redlaser"):
             {
-                string otherName = (collision.collider).name;
+                string otherName = collision.collider.name;
                 if (otherName == "cyanteam")
                 {
                     audioManager.playSound = "explosion";
@@ -147,19 +144,19 @@ public class laserScript : UnityEngine.MonoBehaviour
                     this.restoreShot();
                     UnityEngine.Object.Destroy(this.gameObject);
                 }
-                if ((collision.collider).name == "enemy")
+                if (collision.collider.name == "enemy")
                 {
                     audioManager.playSound = "hit";
                     scorePopup = (GameObject)UnityEngine.Object.Instantiate(this.showScore, this.transform.position, UnityEngine.Quaternion.identity);
                     scorePopup.name = "02";
                     this.restoreShot();
                     globals.p1score = globals.p1score + 50;
-                    UnityEngine.Object.Destroy((collision.collider).gameObject);
+                    UnityEngine.Object.Destroy(collision.collider.gameObject);
                     UnityEngine.Object.Destroy(this.gameObject);
                 }
                 // Two opposing lasers cancel each other; each one's own handler hands back its own
                 // shot.
-                if ((collision.collider).name == "cyanlaser")
+                if (collision.collider.name == "cyanlaser")
                 {
                     audioManager.playSound = "hit";
                     this.restoreShot();
@@ -169,7 +166,7 @@ public class laserScript : UnityEngine.MonoBehaviour
             }
             case ("cyanlaser"):
             {
-                if ((collision.collider).name == "redteam")
+                if (collision.collider.name == "redteam")
                 {
                     audioManager.playSound = "explosion";
                     scorePopup = (GameObject)UnityEngine.Object.Instantiate(this.showScore, this.transform.position, UnityEngine.Quaternion.identity);
@@ -178,17 +175,17 @@ public class laserScript : UnityEngine.MonoBehaviour
                     globals.p2score = globals.p2score + 250;
                     UnityEngine.Object.Destroy(this.gameObject);
                 }
-                if ((collision.collider).name == "enemy")
+                if (collision.collider.name == "enemy")
                 {
                     audioManager.playSound = "hit";
                     scorePopup = (GameObject)UnityEngine.Object.Instantiate(this.showScore, this.transform.position, UnityEngine.Quaternion.identity);
                     scorePopup.name = "12";
                     this.restoreShot();
                     globals.p2score = globals.p2score + 50;
-                    UnityEngine.Object.Destroy((collision.collider).gameObject);
+                    UnityEngine.Object.Destroy(collision.collider.gameObject);
                     UnityEngine.Object.Destroy(this.gameObject);
                 }
-                if ((collision.collider).name == "redlaser")
+                if (collision.collider.name == "redlaser")
                 {
                     audioManager.playSound = "hit";
                     this.restoreShot();
@@ -197,6 +194,5 @@ public class laserScript : UnityEngine.MonoBehaviour
                 break;
             }
         }
-        return;
     }
 }

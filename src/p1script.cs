@@ -34,7 +34,7 @@ public class p1script : UnityEngine.MonoBehaviour
                 // The object is renamed to the team name because lasers find their targets by
                 // comparing collider names.
                 this.name = "redteam";
-                (this.renderer).material = this.red;
+                this.renderer.material = this.red;
                 Vector3 position = this.transform.position;
                 position.x = -3f;
                 this.transform.position = position;
@@ -43,7 +43,7 @@ public class p1script : UnityEngine.MonoBehaviour
             case 1:
             {
                 this.name = "cyanteam";
-                (this.renderer).material = this.cyan;
+                this.renderer.material = this.cyan;
                 Vector3 position = this.transform.position;
                 position.x = 3f;
                 this.transform.position = position;
@@ -64,66 +64,46 @@ public class p1script : UnityEngine.MonoBehaviour
     }
     public virtual void Update()
     {
-        if (!(globals.canMove == 1))
-        {
-            // pass
-        }
-        else
+        if (globals.canMove == 1)
         {
             // justhit counts down from 0.35 after an enemy laser hits. While it is above 0 the
             // ship uses the dark material.
             this.justhit = this.justhit - UnityEngine.Time.deltaTime;
-            if (!(this.justhit > 0))
-            {
-                // pass
-            }
-            else
+            if (this.justhit > 0)
             {
                 switch (this.team)
                 {
                     case 0:
                     {
-                        (this.renderer).material = this.darkred;
+                        this.renderer.material = this.darkred;
                         break;
                     }
                     case 1:
                     {
-                        (this.renderer).material = this.darkcyan;
+                        this.renderer.material = this.darkcyan;
                         break;
                     }
                 }
             }
             // The normal material comes back only while justhit is between -1 and 0. After that
             // the timer keeps falling without limit; it never goes back up until the next hit.
-            if (!(this.justhit < 0 && this.justhit > -1))
-            {
-                // pass
-            }
-            else
+            if (this.justhit < 0 && this.justhit > -1)
             {
                 switch (this.team)
                 {
                     case 0:
                     {
-                        if (!((this.renderer).sharedMaterial != this.red))
+                        if (this.renderer.sharedMaterial != this.red)
                         {
-                            // pass
-                        }
-                        else
-                        {
-                            (this.renderer).material = this.red;
+                            this.renderer.material = this.red;
                         }
                         break;
                     }
                     case 1:
                     {
-                        if (!((this.renderer).sharedMaterial != this.cyan))
+                        if (this.renderer.sharedMaterial != this.cyan)
                         {
-                            // pass
-                        }
-                        else
-                        {
-                            (this.renderer).material = this.cyan;
+                            this.renderer.material = this.cyan;
                         }
                         break;
                     }
@@ -140,11 +120,7 @@ public class p1script : UnityEngine.MonoBehaviour
             globals.p1y = this.transform.position.y;
             // The keyboard key and the OUYA button are tested one after the other, so pressing
             // both in the same frame fires two shots if two are left.
-            if (!(UnityEngine.Input.GetKeyDown(KeyCode.Z) && p1script.shotsAvailable > 0))
-            {
-                // pass
-            }
-            else
+            if (UnityEngine.Input.GetKeyDown(KeyCode.Z) && p1script.shotsAvailable > 0)
             {
                 p1script.shotsAvailable -= 1;
                 // The "1" prefix marks player one as the owner. laserScript strips it in Start and
@@ -166,11 +142,7 @@ public class p1script : UnityEngine.MonoBehaviour
                     }
                 }
             }
-            if (!((OuyaSDK.OuyaInput.GetButtonDown(0, 96) && p1script.shotsAvailable > 0)))
-            {
-                // pass
-            }
-            else
+            if (OuyaSDK.OuyaInput.GetButtonDown(0, 96) && p1script.shotsAvailable > 0)
             {
                 p1script.shotsAvailable -= 1;
                 GameObject shot = (GameObject)UnityEngine.Object.Instantiate(this.laser, this.transform.position, UnityEngine.Quaternion.identity);
@@ -192,11 +164,7 @@ public class p1script : UnityEngine.MonoBehaviour
             }
             // Axis 1 below -0.3, or button 19, moves the ship up; the 0.3 dead zone ignores stick
             // drift.
-            if (!(OuyaSDK.OuyaInput.GetAxis(0, 1) < -0.3f || OuyaSDK.OuyaInput.GetButton(0, 19)))
-            {
-                // pass
-            }
-            else
+            if (OuyaSDK.OuyaInput.GetAxis(0, 1) < -0.3f || OuyaSDK.OuyaInput.GetButton(0, 19))
             {
                 // The ship moves at 1.75 units per second, and the playfield spans y from -1.75 to
                 // 1.75.
@@ -204,13 +172,9 @@ public class p1script : UnityEngine.MonoBehaviour
                 Vector3 moved = this.transform.position;
                 moved.y = movedY;
                 this.transform.position = moved;
-                if (!((this.transform.position.y) > 1.75f))
+                if (this.transform.position.y > 1.75f)
                 {
-                    // pass
-                }
-                else
-                {
-                    if (!(globals.loopMovement == 1))
+                    if (globals.loopMovement != 1)
                     {
                         Vector3 clamped = this.transform.position;
                         clamped.y = 1.75f;
@@ -227,23 +191,15 @@ public class p1script : UnityEngine.MonoBehaviour
                     }
                 }
             }
-            if (!(OuyaSDK.OuyaInput.GetAxis(0, 1) > 0.3f || OuyaSDK.OuyaInput.GetButton(0, 20)))
-            {
-                // pass
-            }
-            else
+            if (OuyaSDK.OuyaInput.GetAxis(0, 1) > 0.3f || OuyaSDK.OuyaInput.GetButton(0, 20))
             {
                 float movedY = this.transform.position.y - UnityEngine.Time.deltaTime * 1.75f;
                 Vector3 moved = this.transform.position;
                 moved.y = movedY;
                 this.transform.position = moved;
-                if (!((this.transform.position.y) < -1.75f))
+                if (this.transform.position.y < -1.75f)
                 {
-                    // pass
-                }
-                else
-                {
-                    if (!(globals.loopMovement == 1))
+                    if (globals.loopMovement != 1)
                     {
                         Vector3 clamped = this.transform.position;
                         clamped.y = -1.75f;
@@ -260,23 +216,15 @@ public class p1script : UnityEngine.MonoBehaviour
             }
             // The keyboard controls add to the pad controls, so holding both doubles the speed in
             // that frame; each step clamps or wraps on its own.
-            if (!(UnityEngine.Input.GetKey(KeyCode.A)))
-            {
-                // pass
-            }
-            else
+            if (UnityEngine.Input.GetKey(KeyCode.A))
             {
                 float movedY = this.transform.position.y - UnityEngine.Time.deltaTime * 1.75f;
                 Vector3 moved = this.transform.position;
                 moved.y = movedY;
                 this.transform.position = moved;
-                if (!((this.transform.position.y) < -1.75f))
+                if (this.transform.position.y < -1.75f)
                 {
-                    // pass
-                }
-                else
-                {
-                    if (!(globals.loopMovement == 1))
+                    if (globals.loopMovement != 1)
                     {
                         Vector3 clamped = this.transform.position;
                         clamped.y = -1.75f;
@@ -291,23 +239,15 @@ public class p1script : UnityEngine.MonoBehaviour
                     }
                 }
             }
-            if (!(UnityEngine.Input.GetKey(KeyCode.Q)))
-            {
-                // pass
-            }
-            else
+            if (UnityEngine.Input.GetKey(KeyCode.Q))
             {
                 float movedY = this.transform.position.y + UnityEngine.Time.deltaTime * 1.75f;
                 Vector3 moved = this.transform.position;
                 moved.y = movedY;
                 this.transform.position = moved;
-                if (!((this.transform.position.y) > 1.75f))
+                if (this.transform.position.y > 1.75f)
                 {
-                    // pass
-                }
-                else
-                {
-                    if (!(globals.loopMovement == 1))
+                    if (globals.loopMovement != 1)
                     {
                         Vector3 clamped = this.transform.position;
                         clamped.y = 1.75f;
@@ -324,31 +264,22 @@ public class p1script : UnityEngine.MonoBehaviour
             }
         }
         // The ship is destroyed whenever the mode is not "game", even while movement is frozen.
-        if (globals.gameMode == "game")
-        {
-            // pass
-        }
-        else
+        if (globals.gameMode != "game")
         {
             UnityEngine.Object.Destroy(this.gameObject);
         }
-        return;
     }
     public virtual void OnCollisionEnter(UnityEngine.Collision collision)
     {
         UnityEngine.GameObject scorePopup = null;
-        string text = (collision.collider).name;
+        string text = collision.collider.name;
         switch (text)
         {
             case ("redlaser"):
             {
                 // Being hit by an enemy laser only flashes the ship. The laser's own handler gives
                 // the points.
-                if (!(this.team == 1))
-                {
-                    // pass
-                }
-                else
+                if (this.team == 1)
                 {
                     this.justhit = 0.35f;
                 }
@@ -356,11 +287,7 @@ public class p1script : UnityEngine.MonoBehaviour
             }
             case ("cyanlaser"):
             {
-                if (!(this.team == 0))
-                {
-                    // pass
-                }
-                else
+                if (this.team == 0)
                 {
                     this.justhit = 0.35f;
                 }
@@ -389,10 +316,9 @@ public class p1script : UnityEngine.MonoBehaviour
                     }
                 }
                 // The enemy is removed but the ship stays in play.
-                UnityEngine.Object.Destroy((collision.collider).gameObject);
+                UnityEngine.Object.Destroy(collision.collider.gameObject);
                 break;
             }
         }
-        return;
     }
 }
