@@ -184,9 +184,8 @@ public class p2Script : MonoBehaviour
 					}
 					else
 					{
-						float num3 = 1.75f;
 						position = base.transform.position;
-						position.y = num3;
+						position.y = 1.75f;
 						base.transform.position = position;
 					}
 				}
@@ -201,9 +200,8 @@ public class p2Script : MonoBehaviour
 					}
 					else
 					{
-						float num5 = -1.75f;
 						position = base.transform.position;
-						position.y = num5;
+						position.y = -1.75f;
 						base.transform.position = position;
 					}
 				}
@@ -455,9 +453,8 @@ public class p2Script : MonoBehaviour
 						}
 						else
 						{
-							float num17 = 1.75f;
 							position = base.transform.position;
-							position.y = num17;
+							position.y = 1.75f;
 							base.transform.position = position;
 						}
 					}
@@ -479,9 +476,8 @@ public class p2Script : MonoBehaviour
 						}
 						else
 						{
-							float num18 = -1.75f;
 							position = base.transform.position;
-							position.y = num18;
+							position.y = -1.75f;
 							base.transform.position = position;
 						}
 					}

@@ -175,9 +175,8 @@ public class p3script : MonoBehaviour
 					}
 					else
 					{
-						float num3 = 1.75f;
 						Vector3 position3 = base.transform.position;
-						position3.y = num3;
+						position3.y = 1.75f;
 						base.transform.position = position3;
 					}
 				}
@@ -192,9 +191,8 @@ public class p3script : MonoBehaviour
 					}
 					else
 					{
-						float num5 = -1.75f;
 						Vector3 position5 = base.transform.position;
-						position5.y = num5;
+						position5.y = -1.75f;
 						base.transform.position = position5;
 					}
 				}
@@ -446,9 +444,8 @@ public class p3script : MonoBehaviour
 						}
 						else
 						{
-							float num16 = 1.75f;
 							Vector3 position14 = base.transform.position;
-							position14.y = num16;
+							position14.y = 1.75f;
 							base.transform.position = position14;
 						}
 					}
@@ -470,9 +467,8 @@ public class p3script : MonoBehaviour
 						}
 						else
 						{
-							float num19 = -1.75f;
 							Vector3 position17 = base.transform.position;
-							position17.y = num19;
+							position17.y = -1.75f;
 							base.transform.position = position17;
 						}
 					}

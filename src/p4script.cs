@@ -33,17 +33,13 @@ public class p4script : MonoBehaviour
                 renderer.material = red;
                 name = "redteam";
                 
-                float num = -3f;
                 Vector3 position1 = transform.position;
-                float num1 = num;
-                position1.x = num1;
+                position1.x = -3f;
                 transform.position = position1;
                 
-                float single = 180f;
                 Quaternion quaternion = transform.rotation;
                 Vector3 eulerAngle = quaternion.eulerAngles;
-                float single1 = single;
-                eulerAngle.y = single1;
+                eulerAngle.y = 180f;
                 quaternion.eulerAngles = eulerAngle;
                 
                 transform.rotation = quaternion;
@@ -52,18 +48,14 @@ public class p4script : MonoBehaviour
                 renderer.material = cyan;
                 name = "cyanteam";
                 
-                float single2 = 3f;
                 Vector3 position2 = transform.position;
-                float single3 = single2;
-                position2.x = single3;
+                position2.x = 3f;
                 transform.position = position2;
                 break;
         }
 
-        float num2 = -0.6f;
         Vector3 vector3 = transform.position;
-        float num3 = num2;
-        vector3.y = num3;
+        vector3.y = -0.6f;
         transform.position = vector3;
 
         shotsAvailable = (globals.shotLimit + 1) * 3;
@@ -157,10 +149,8 @@ public class p4script : MonoBehaviour
 
             GameObject playerLaser;
             float single = transform.position.y + UnityEngine.Random.Range(-0.00001f, 0.00001f);
-            float num4 = single;
             Vector3 position = transform.position;
-            float num5 = num4;
-            position.y = num5;
+            position.y = single;
             transform.position = position;
             
             globals.p4y = transform.position.y;
@@ -173,16 +163,13 @@ public class p4script : MonoBehaviour
                     {
                         float num = transform.position.y - 3.45f;
                         Vector3 position1 = transform.position;
-                        float num1 = num;
-                        position1.y = num1;
+                        position1.y = num;
                         transform.position = position1;
                     }
                     else
                     {
-                        float single1 = 1.75f;
                         Vector3 vector3 = transform.position;
-                        float single2 = single1;
-                        vector3.y = single2;
+                        vector3.y = 1.75f;
                         transform.position = vector3;
                     }
                 }
@@ -192,16 +179,13 @@ public class p4script : MonoBehaviour
                     {
                         float single3 = transform.position.y + 3.45f;
                         Vector3 position2 = transform.position;
-                        float single4 = single3;
-                        position2.y = single4;
+                        position2.y = single3;
                         transform.position = position2;
                     }
                     else
                     {
-                        float num2 = -1.75f;
                         Vector3 vector31 = transform.position;
-                        float num3 = num2;
-                        vector31.y = num3;
+                        vector31.y = -1.75f;
                         transform.position = vector31;
                     }
                 }
@@ -216,16 +200,14 @@ public class p4script : MonoBehaviour
                         {
                             float single5 = transform.position.y - Time.deltaTime * 1.75f;
                             Vector3 position3 = transform.position;
-                            float single6 = single5;
-                            position3.y = single6;
+                            position3.y = single5;
                             transform.position = position3;
                         }
                         else if (!(targetPosn - 0.1f <= transform.position.y))
                         {
                             float single7 = transform.position.y + Time.deltaTime * 1.75f;
                             Vector3 position4 = transform.position;
-                            float single8 = single7;
-                            position4.y = single8;
+                            position4.y = single7;
                             transform.position = position4;
                         }
                         else
@@ -256,16 +238,14 @@ public class p4script : MonoBehaviour
                         {
                             float single9 = transform.position.y - Time.deltaTime * 1.75f;
                             Vector3 position5 = transform.position;
-                            float single10 = single9;
-                            position5.y = single10;
+                            position5.y = single9;
                             transform.position = position5;
                         }
                         else if (!(targetPosn - 0.2f <= transform.position.y))
                         {
                             float num7 = transform.position.y + Time.deltaTime * 1.75f;
                             Vector3 vector32 = transform.position;
-                            float single11 = num7;
-                            vector32.y = single11;
+                            vector32.y = num7;
                             transform.position = vector32;
                         }
                         else
@@ -296,16 +276,14 @@ public class p4script : MonoBehaviour
                         {
                             float num8 = transform.position.y - Time.deltaTime * 1.75f;
                             Vector3 position6 = transform.position;
-                            float single12 = num8;
-                            position6.y = single12;
+                            position6.y = num8;
                             transform.position = position6;
                         }
                         else if (!(targetPosn - 0.2f <= transform.position.y))
                         {
                             float single13 = transform.position.y + Time.deltaTime * 1.75f;
                             Vector3 position7 = transform.position;
-                            float num9 = single13;
-                            position7.y = num9;
+                            position7.y = single13;
                             transform.position = position7;
                         }
                         else
@@ -470,8 +448,7 @@ public class p4script : MonoBehaviour
                 {
                     float single14 = transform.position.y + Time.deltaTime * 1.75f;
                     Vector3 position8 = transform.position;
-                    float single15 = single14;
-                    position8.y = single15;
+                    position8.y = single14;
                     transform.position = position8;
                     if (!(transform.position.y <= 1.75f))
                     {
@@ -479,16 +456,13 @@ public class p4script : MonoBehaviour
                         {
                             float num10 = transform.position.y - 3.5f;
                             Vector3 vector33 = transform.position;
-                            float num11 = num10;
-                            vector33.y = num11;
+                            vector33.y = num10;
                             transform.position = vector33;
                         }
                         else
                         {
-                            float single16 = 1.75f;
                             Vector3 position9 = transform.position;
-                            float single17 = single16;
-                            position9.y = single17;
+                            position9.y = 1.75f;
                             transform.position = position9;
                         }
                     }
@@ -497,8 +471,7 @@ public class p4script : MonoBehaviour
                 {
                     float num12 = transform.position.y - Time.deltaTime * 1.75f;
                     Vector3 position10 = transform.position;
-                    float num13 = num12;
-                    position10.y = num13;
+                    position10.y = num12;
                     transform.position = position10;
                     if (!(transform.position.y >= -1.75f))
                     {
@@ -506,16 +479,13 @@ public class p4script : MonoBehaviour
                         {
                             float num14 = transform.position.y + 3.5f;
                             Vector3 vector34 = transform.position;
-                            float num15 = num14;
-                            vector34.y = num15;
+                            vector34.y = num14;
                             transform.position = vector34;
                         }
                         else
                         {
-                            float single18 = -1.75f;
                             Vector3 position11 = transform.position;
-                            float single19 = single18;
-                            position11.y = single19;
+                            position11.y = -1.75f;
                             transform.position = position11;
                         }
                     }

@@ -52,16 +52,13 @@ public class showScoreScript : MonoBehaviour
         lifeTime = lifeTime - Time.deltaTime;
         // Alpha follows the remaining life. It starts at 1.2, so the popup stays fully opaque for
         // about 0.2 s, then fades to zero.
-        float single = lifeTime;
         Color color = renderer.material.color;
-        float single1 = single;
-        color.a = single1;
+        color.a = lifeTime;
         renderer.material.color = color;
         
         float single2 = transform.position.y + Time.deltaTime * 0.1f;
         Vector3 position = transform.position;
-        float single3 = single2;
-        position.y = single3;
+        position.y = single2;
         transform.position = position;
         
         // The popup is destroyed once its life drops below zero.

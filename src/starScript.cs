@@ -18,9 +18,8 @@ public class starScript : MonoBehaviour
         speed *= size * 0.05f;
         
         int num = UnityEngine.Random.Range(0, 8);
-        int num1 = num;
         
-        switch (num1)
+        switch (num)
         {
             case 0:
                 myColor = Color.magenta;
@@ -54,34 +53,29 @@ public class starScript : MonoBehaviour
         // whole field.
         float single = UnityEngine.Random.Range(-17f, 17f);
         Vector3 position = transform.position;
-        float single1 = single;
-        position.x = single1;
+        position.x = single;
         transform.position = position;
         
         float num2 = UnityEngine.Random.Range(-9.5f, 9.5f);
         Vector3 vector3 = transform.position;
-        float single2 = num2;
-        vector3.y = single2;
+        vector3.y = num2;
         transform.position = vector3;
         
         // Scale uses the same size factor as speed, so bigger stars are also faster. Size 2 gives
         // a 0.1 cube.
         float single3 = size * 0.05f;
         Vector3 localScale = transform.localScale;
-        float single4 = single3;
-        localScale.x = single4;
+        localScale.x = single3;
         transform.localScale = localScale;
         
         float num3 = size * 0.05f;
         Vector3 vector31 = transform.localScale;
-        float num4 = num3;
-        vector31.y = num4;
+        vector31.y = num3;
         transform.localScale = vector31;
         
         float single5 = size * 0.05f;
         Vector3 localScale1 = transform.localScale;
-        float single6 = single5;
-        localScale1.z = single6;
+        localScale1.z = single5;
         transform.localScale = localScale1;
     }
 
@@ -89,8 +83,7 @@ public class starScript : MonoBehaviour
     {
         float single = transform.position.x - speed * Time.deltaTime;
         Vector3 position = transform.position;
-        float single1 = single;
-        position.x = single1;
+        position.x = single;
         transform.position = position;
         // A star that passes -18 jumps 35 units right to about 17, the right edge of the spawn
         // range. It also gets a fresh height so the pattern does not repeat.
@@ -98,14 +91,12 @@ public class starScript : MonoBehaviour
         {
             float single2 = transform.position.x + 35;
             Vector3 vector3 = transform.position;
-            float single3 = single2;
-            vector3.x = single3;
+            vector3.x = single2;
             transform.position = vector3;
 
             float num = UnityEngine.Random.Range(-9.5f, 9.5f);
             Vector3 position1 = transform.position;
-            float single4 = num;
-            position1.y = single4;
+            position1.y = num;
             transform.position = position1;
         }
     }
