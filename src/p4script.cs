@@ -83,22 +83,22 @@ public class p4script : MonoBehaviour
             float num1 = single + single1;
             float single2 = single - single1;
             
-            if (!(transform.position.y >= num1))
+            if (transform.position.y < num1)
             {
-                if (!(transform.position.y <= single2))
+                if (transform.position.y > single2)
                 {
-                    if (!(transform.position.y <= single))
+                    if (transform.position.y > single)
                     {
                         targetPosn += UnityEngine.Random.Range(0, 0.25f);
-                        if (!(targetPosn <= 1.75f))
+                        if (targetPosn > 1.75f)
                         {
                             targetPosn -= UnityEngine.Random.Range(0.75f, 1);
                         }
                     }
-                    if (!(transform.position.y >= single))
+                    if (transform.position.y < single)
                     {
                         targetPosn -= UnityEngine.Random.Range(0, 0.25f);
-                        if (!(targetPosn >= -1.75f))
+                        if (targetPosn < -1.75f)
                         {
                             targetPosn += UnityEngine.Random.Range(0.75f, 1);
                         }
@@ -116,7 +116,7 @@ public class p4script : MonoBehaviour
         if (globals.canMove == 1)
         {
             justhit -= Time.deltaTime;
-            if (!(justhit <= 0))
+            if (justhit > 0)
             {
                 switch (team)
                 {
@@ -128,7 +128,7 @@ public class p4script : MonoBehaviour
                         break;
                 }
             }
-            if (!(justhit >= 0) && !(justhit <= -1f))
+            if (justhit < 0 && justhit > -1f)
             {
                 switch (team)
                 {
@@ -157,7 +157,7 @@ public class p4script : MonoBehaviour
             
             if (globals.p4active == 0)
             {
-                if (!(transform.position.y <= 1.75f))
+                if (transform.position.y > 1.75f)
                 {
                     if (globals.loopMovement == 1)
                     {
@@ -173,7 +173,7 @@ public class p4script : MonoBehaviour
                         transform.position = vector3;
                     }
                 }
-                if (!(transform.position.y >= -1.75f))
+                if (transform.position.y < -1.75f)
                 {
                     if (globals.loopMovement == 1)
                     {
@@ -196,14 +196,14 @@ public class p4script : MonoBehaviour
                 switch (globals.cpuDifficulty)
                 {
                     case 0:
-                        if (!(targetPosn + 0.1f >= transform.position.y))
+                        if (targetPosn + 0.1f < transform.position.y)
                         {
                             float single5 = transform.position.y - Time.deltaTime * 1.75f;
                             Vector3 position3 = transform.position;
                             position3.y = single5;
                             transform.position = position3;
                         }
-                        else if (!(targetPosn - 0.1f <= transform.position.y))
+                        else if (targetPosn - 0.1f > transform.position.y)
                         {
                             float single7 = transform.position.y + Time.deltaTime * 1.75f;
                             Vector3 position4 = transform.position;
@@ -234,14 +234,14 @@ public class p4script : MonoBehaviour
                         }
                         break;
                     case 1:
-                        if (!(targetPosn + 0.2f >= transform.position.y))
+                        if (targetPosn + 0.2f < transform.position.y)
                         {
                             float single9 = transform.position.y - Time.deltaTime * 1.75f;
                             Vector3 position5 = transform.position;
                             position5.y = single9;
                             transform.position = position5;
                         }
-                        else if (!(targetPosn - 0.2f <= transform.position.y))
+                        else if (targetPosn - 0.2f > transform.position.y)
                         {
                             float num7 = transform.position.y + Time.deltaTime * 1.75f;
                             Vector3 vector32 = transform.position;
@@ -272,14 +272,14 @@ public class p4script : MonoBehaviour
                         }
                         break;
                     case 2:
-                        if (!(targetPosn + 0.2f >= transform.position.y))
+                        if (targetPosn + 0.2f < transform.position.y)
                         {
                             float num8 = transform.position.y - Time.deltaTime * 1.75f;
                             Vector3 position6 = transform.position;
                             position6.y = num8;
                             transform.position = position6;
                         }
-                        else if (!(targetPosn - 0.2f <= transform.position.y))
+                        else if (targetPosn - 0.2f > transform.position.y)
                         {
                             float single13 = transform.position.y + Time.deltaTime * 1.75f;
                             Vector3 position7 = transform.position;
@@ -292,9 +292,9 @@ public class p4script : MonoBehaviour
                         }
                         if (globals.p1team != team)
                         {
-                            if (!(globals.p1y + 0.5f <= transform.position.y))
+                            if (globals.p1y + 0.5f > transform.position.y)
                             {
-                                if (!(globals.p1y - 0.5f >= transform.position.y))
+                                if (globals.p1y - 0.5f < transform.position.y)
                                 {
                                     num6 = UnityEngine.Random.Range(0, 100);
                                     if (num6 > 93 && shotsAvailable > 0)
@@ -319,9 +319,9 @@ public class p4script : MonoBehaviour
                         }
                         if (globals.p2team != team)
                         {
-                            if (!(globals.p2y + 0.5f <= transform.position.y))
+                            if (globals.p2y + 0.5f > transform.position.y)
                             {
-                                if (!(globals.p2y - 0.5f >= transform.position.y))
+                                if (globals.p2y - 0.5f < transform.position.y)
                                 {
                                     num6 = UnityEngine.Random.Range(0, 100);
                                     if (num6 > 93 && shotsAvailable > 0)
@@ -348,9 +348,9 @@ public class p4script : MonoBehaviour
                         {
                             if (globals.p3team != team)
                             {
-                                if (!(globals.p3y + 0.5f <= transform.position.y))
+                                if (globals.p3y + 0.5f > transform.position.y)
                                 {
-                                    if (!(globals.p3y - 0.5f >= transform.position.y))
+                                    if (globals.p3y - 0.5f < transform.position.y)
                                     {
                                         num6 = UnityEngine.Random.Range(0, 100);
                                         if (num6 > 93 && shotsAvailable > 0)
@@ -376,9 +376,9 @@ public class p4script : MonoBehaviour
                         }
                         for (int i = 0; i < 4; i++)
                         {
-                            if (!(globals.enemyPosns[i] + 0.1f <= transform.position.y))
+                            if (globals.enemyPosns[i] + 0.1f > transform.position.y)
                             {
-                                if (!(globals.enemyPosns[i] - 0.1f >= transform.position.y))
+                                if (globals.enemyPosns[i] - 0.1f < transform.position.y)
                                 {
                                     if (shotsAvailable > 0)
                                     {
@@ -450,7 +450,7 @@ public class p4script : MonoBehaviour
                     Vector3 position8 = transform.position;
                     position8.y = single14;
                     transform.position = position8;
-                    if (!(transform.position.y <= 1.75f))
+                    if (transform.position.y > 1.75f)
                     {
                         if (globals.loopMovement == 1)
                         {
@@ -473,7 +473,7 @@ public class p4script : MonoBehaviour
                     Vector3 position10 = transform.position;
                     position10.y = num12;
                     transform.position = position10;
-                    if (!(transform.position.y >= -1.75f))
+                    if (transform.position.y < -1.75f)
                     {
                         if (globals.loopMovement == 1)
                         {

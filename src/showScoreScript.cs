@@ -62,7 +62,7 @@ public class showScoreScript : MonoBehaviour
         transform.position = position;
         
         // The popup is destroyed once its life drops below zero.
-        if (!(lifeTime >= 0))
+        if (lifeTime < 0)
         {
             Destroy(gameObject);
         }

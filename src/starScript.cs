@@ -87,7 +87,7 @@ public class starScript : MonoBehaviour
         transform.position = position;
         // A star that passes -18 jumps 35 units right to about 17, the right edge of the spawn
         // range. It also gets a fresh height so the pattern does not repeat.
-        if (!(transform.position.x >= -18))
+        if (transform.position.x < -18)
         {
             float single2 = transform.position.x + 35;
             Vector3 vector3 = transform.position;
