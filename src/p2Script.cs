@@ -516,19 +516,19 @@ public class p2Script : MonoBehaviour
 		case "enemy":
 		{
 			audioManager.playSound = "explosion";
-			GameObject gameObject = null;
+			GameObject scorePopup = null;
 			switch (team)
 			{
 			case 0:
 				globals.p1score -= 75;
-				gameObject = (GameObject)UnityEngine.Object.Instantiate(showScore, base.transform.position, Quaternion.identity);
+				scorePopup = (GameObject)UnityEngine.Object.Instantiate(showScore, base.transform.position, Quaternion.identity);
 				// The popup reads its name to pick what to display.
-				gameObject.name = "03";
+				scorePopup.name = "03";
 				break;
 			case 1:
 				globals.p2score -= 75;
-				gameObject = (GameObject)UnityEngine.Object.Instantiate(showScore, base.transform.position, Quaternion.identity);
-				gameObject.name = "13";
+				scorePopup = (GameObject)UnityEngine.Object.Instantiate(showScore, base.transform.position, Quaternion.identity);
+				scorePopup.name = "13";
 				break;
 			}
 			UnityEngine.Object.Destroy(collision.collider.gameObject);

@@ -202,8 +202,7 @@ public class p3script : MonoBehaviour
 				// and a different chance of firing per frame. Easy fires above 96 of 100, so about
 				// 3% of frames. Normal fires above 94, so about 5%. Hard fires above 90, plus
 				// extra aimed shots.
-				int num7 = globals.cpuDifficulty;
-				if (num7 == 0)
+				if (globals.cpuDifficulty == 0)
 				{
 					if (targetPosn + 0.1f < base.transform.position.y)
 					{
@@ -242,7 +241,7 @@ public class p3script : MonoBehaviour
 						}
 					}
 				}
-				else if (num7 == 1)
+				else if (globals.cpuDifficulty == 1)
 				{
 					if (targetPosn + 0.2f < base.transform.position.y)
 					{
@@ -279,7 +278,7 @@ public class p3script : MonoBehaviour
 						}
 					}
 				}
-				else if (num7 == 2)
+				else if (globals.cpuDifficulty == 2)
 				{
 					if (targetPosn + 0.2f < base.transform.position.y)
 					{
@@ -506,20 +505,20 @@ public class p3script : MonoBehaviour
 		else if (name == "enemy")
 		{
 			audioManager.playSound = "explosion";
-			GameObject gameObject = null;
+			GameObject scorePopup = null;
 			if (team == 0)
 			{
 				// Team 0's penalty goes to p1score and team 1's goes to p2score. The marker is
 				// named "03" or "13", combining the team and this player's number.
 				globals.p1score -= 75;
-				gameObject = (GameObject)UnityEngine.Object.Instantiate(showScore, base.transform.position, Quaternion.identity);
-				gameObject.name = "03";
+				scorePopup = (GameObject)UnityEngine.Object.Instantiate(showScore, base.transform.position, Quaternion.identity);
+				scorePopup.name = "03";
 			}
 			else if (team == 1)
 			{
 				globals.p2score -= 75;
-				gameObject = (GameObject)UnityEngine.Object.Instantiate(showScore, base.transform.position, Quaternion.identity);
-				gameObject.name = "13";
+				scorePopup = (GameObject)UnityEngine.Object.Instantiate(showScore, base.transform.position, Quaternion.identity);
+				scorePopup.name = "13";
 			}
 			// Only the enemy is destroyed in the collision. The ship survives and only loses
 			// points.

@@ -516,19 +516,19 @@ public class p4script : MonoBehaviour
                 break;
             case "enemy":
                 audioManager.playSound = "explosion";
-                GameObject gameObject = null;
+                GameObject scorePopup = null;
 
                 switch (team)
                 {
                     case 0:
                         globals.p1score = globals.p1score - 75;
-                        gameObject = (GameObject)Instantiate(showScore, transform.position, Quaternion.identity);
-                        gameObject.name = "03";
+                        scorePopup = (GameObject)Instantiate(showScore, transform.position, Quaternion.identity);
+                        scorePopup.name = "03";
                         break;
                     case 1:
                         globals.p2score = globals.p2score - 75;
-                        gameObject = (GameObject)Instantiate(showScore, transform.position, Quaternion.identity);
-                        gameObject.name = "13";
+                        scorePopup = (GameObject)Instantiate(showScore, transform.position, Quaternion.identity);
+                        scorePopup.name = "13";
                         break;
                 }
                 Destroy(collision.collider.gameObject);

@@ -17,9 +17,9 @@ public class starScript : MonoBehaviour
         // result is 0.05 or 0.1 units per second.
         speed *= size * 0.05f;
         
-        int num = UnityEngine.Random.Range(0, 8);
+        int colorIndex = UnityEngine.Random.Range(0, 8);
         
-        switch (num)
+        switch (colorIndex)
         {
             case 0:
                 myColor = Color.magenta;
